@@ -28,9 +28,7 @@ public class EnemyController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Starts at zero, so an enemy without a TimeDilation component never gets any movement
-        // force.
-        float td_amount = 0.0f;
+        float td_amount = 1.0f;
         if (td != null) {
             td_amount = td.GetDilation();
         }

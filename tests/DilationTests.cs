@@ -1,10 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-public class DilationTests {
+public class DilationTests : SceneTests {
     [Fact]
     public void EvenWaveBufferGivesDilationOneAndTheNewestEffectWins() {
-        Engine.Reset();
         GameObject cam = Scene.Make("MainCamera");
         cam.Add<Camera>();
         WaveShaderEffect first = cam.Add<WaveShaderEffect>();

@@ -1,10 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-public class GameManagerTests {
+public class GameManagerTests : SceneTests {
     [Fact]
     public void EscapeQuits() {
-        Engine.Reset();
         GameObject go = Scene.Make();
         go.AddComponent<GameManager>();
         go.SetActive(true);

@@ -30,10 +30,8 @@ public static class Engine {
             Send(b, "Update");
         }
         foreach (Camera cam in Object.FindObjectsOfType<Camera>().Where(c => c.enabled)) {
-            foreach (MonoBehaviour b in Live(new[] { cam.gameObject })) {
-                Send(b, "OnRenderImage", RenderTexture.GetTemporary(cam.pixelWidth, cam.pixelHeight),
-                    RenderTexture.GetTemporary(cam.pixelWidth, cam.pixelHeight));
-            }
+            SendAll(cam.gameObject, "OnRenderImage", RenderTexture.GetTemporary(cam.pixelWidth, cam.pixelHeight),
+                RenderTexture.GetTemporary(cam.pixelWidth, cam.pixelHeight));
         }
         doomed.ToList().ForEach(Remove);
         doomed.Clear();
@@ -67,6 +65,12 @@ public static class Engine {
             ?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
     }
 
+    static void SendAll(GameObject go, string message, params object[] args) {
+        foreach (MonoBehaviour b in Live(new[] { go })) {
+            Send(b, message, args);
+        }
+    }
+
     static void Remove(Object o) {
         o.destroyed = true;
         if (o is Component c) {
@@ -87,10 +91,11 @@ public static class Engine {
             rb.force = Vector2.zero;
         }
         // Circles that begin or stop overlapping, at least one of them a trigger.
-        var colliders = Object.FindObjectsOfType<CircleCollider2D>().Where(c => c.enabled).ToList();
+        CircleCollider2D[] colliders = Object.FindObjectsOfType<CircleCollider2D>().Where(c => c.enabled).ToArray();
         var now = new HashSet<(Collider2D, Collider2D)>();
-        foreach (var (a, i) in colliders.Select((a, i) => (a, i))) {
-            foreach (var b in colliders.Skip(i + 1)) {
+        for (int i = 0; i < colliders.Length; i++) {
+            for (int j = i + 1; j < colliders.Length; j++) {
+                CircleCollider2D a = colliders[i], b = colliders[j];
                 Vector2 between = a.transform.position - b.transform.position;
                 if ((a.isTrigger || b.isTrigger) && between.magnitude < a.radius + b.radius) {
                     now.Add((a, b));
@@ -103,12 +108,8 @@ public static class Engine {
     }
 
     static void Touch((Collider2D a, Collider2D b) pair, string message) {
-        foreach (MonoBehaviour m in Live(new[] { pair.a.gameObject })) {
-            Send(m, message, pair.b);
-        }
-        foreach (MonoBehaviour m in Live(new[] { pair.b.gameObject })) {
-            Send(m, message, pair.a);
-        }
+        SendAll(pair.a.gameObject, message, pair.b);
+        SendAll(pair.b.gameObject, message, pair.a);
     }
 }
 

@@ -17,8 +17,8 @@ public class Shield : MonoBehaviour {
     
 	// Update is called once per frame
 	void Update () {
-	    // For immuneTime after a hit the shield stays on, so repeated hits in that window are also
-	    // absorbed.
+	    // For immuneTime after the first hit the shield stays on, so repeated hits in that window are
+	    // also absorbed.
 	    if (timeStillOn > 0.0f) {
             timeStillOn -= Time.deltaTime;
             if (timeStillOn <= 0.0f) {
@@ -40,7 +40,10 @@ public class Shield : MonoBehaviour {
     public bool AbsorbDamage() {
         if (on) {
             timeToOn = rechargeTime;
-            timeStillOn = immuneTime;
+            // Only the first hit starts the immune window; the hits in it do not extend it.
+            if (timeStillOn <= 0.0f) {
+                timeStillOn = immuneTime;
+            }
             shieldGraphic.enabled = false;
             return true;
         }

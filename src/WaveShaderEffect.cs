@@ -46,6 +46,7 @@ public class WaveShaderEffect : MonoBehaviour {
         }
 
         RenderTexture buffer = RenderTexture.GetTemporary(cam.pixelWidth, cam.pixelHeight);
+        RenderTexture previous = RenderTexture.GetTemporary(cam.pixelWidth, cam.pixelHeight);
         bool clear = true;
 
         foreach (GameObject go in effectingObjects) {
@@ -62,10 +63,11 @@ public class WaveShaderEffect : MonoBehaviour {
             Vector2 pos = Camera.main.WorldToViewportPoint(we.transform.position);
             effectMaterial.SetFloat("_X", pos.x);
             effectMaterial.SetFloat("_Y", pos.y);
-            // The first drawn emitter clears the buffer, and later ones build on it.
+            // The first drawn emitter clears the buffer, and later ones build on it, read from the
+            // other buffer so that no texture is sampled while it is drawn to.
             effectMaterial.SetFloat("_Clear", clear ? 1 : 0);
-            
-            Graphics.Blit(buffer, buffer, effectMaterial);
+            (previous, buffer) = (buffer, previous);
+            Graphics.Blit(previous, buffer, effectMaterial);
             clear = false;
         }
 
@@ -82,6 +84,13 @@ public class WaveShaderEffect : MonoBehaviour {
         // The visible image is the wave buffer mapped through colorMaterial.
         Graphics.Blit(buffer, destination, colorMaterial);
         RenderTexture.ReleaseTemporary(buffer);
+        RenderTexture.ReleaseTemporary(previous);
+    }
+
+    // The materials made in Awake go with the component.
+    private void OnDestroy() {
+        DestroyImmediate(effectMaterial);
+        DestroyImmediate(colorMaterial);
     }
 
     public float GetDilation(Vector2 worldCoordinate) {

@@ -71,7 +71,7 @@ public static class Engine {
         }
     }
 
-    static void Remove(Object o) {
+    internal static void Remove(Object o) {
         o.destroyed = true;
         if (o is Component c) {
             c.gameObject.components.Remove(c);

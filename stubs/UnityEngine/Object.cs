@@ -45,6 +45,8 @@ public class Object {
         Engine.doomed.Add(obj);
     }
 
+    public static void DestroyImmediate(Object obj) => Engine.Remove(obj);
+
     public static T[] FindObjectsOfType<T>() where T : Object {
         return Engine.scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().ToArray();
     }

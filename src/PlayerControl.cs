@@ -122,7 +122,7 @@ public class PlayerControl : MonoBehaviour {
     }
 
     public Vector2 GetMoveInput() {
-        Vector2 input = default(Vector2);
+        Vector2 input = Vector2.zero;
         input.x = Input.GetAxis("Player_" + playerNum + "_Horizontal");
         input.y = Input.GetAxis("Player_" + playerNum + "_Vertical");
         if (input.sqrMagnitude > 1) {

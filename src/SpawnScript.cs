@@ -34,7 +34,7 @@ public class SpawnScript : MonoBehaviour {
         // a gap of 2. The loop catches up on missed spawns within one frame.
         while(Time.time > spawnTime + timeBetweenSpawns * spawned) {
             if (spawned < spawnCount) {
-                GameObject go = (GameObject)Instantiate(spawnObject, transform.position, Quaternion.identity);
+                GameObject go = Instantiate(spawnObject, transform.position, Quaternion.identity);
                 EnemyController enemyController = go.GetComponent<EnemyController>();
                 if (enemyController != null && movePath != null) {
                     enemyController.movePath = moveTransforms;

@@ -12,10 +12,9 @@ public class TimeDilation : MonoBehaviour {
     }
 
     public float GetDilation() {
-        float val = 0;
         // The value is relative to the source, so equal wave values give 0, which converts to a
         // dilation of 1.
-        val = WaveShaderEffect.GetInstance().GetDilation(transform.position);
+        float val = WaveShaderEffect.GetInstance().GetDilation(transform.position);
         if (dilationSource != null) {
             val -= WaveShaderEffect.GetInstance().GetDilation(dilationSource.position);
         }

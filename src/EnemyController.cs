@@ -37,9 +37,9 @@ public class EnemyController : MonoBehaviour {
             GameObject player = GameObject.FindGameObjectWithTag("Player");
             if (aimAtPlayer && player != null) {
                 Vector2 heading = player.transform.position - transform.position;
-                fs.baseAngle = 180.0f / Mathf.PI * Mathf.Atan2(heading.y, heading.x);
+                fs.baseAngle = Mathf.Rad2Deg * Mathf.Atan2(heading.y, heading.x);
                 // The sprite is turned 90 degrees further than the firing angle.
-                transform.eulerAngles = new Vector3(0, 0, (180.0f / Mathf.PI) * Mathf.Atan2(heading.y, heading.x) + 90.0f);
+                transform.eulerAngles = new Vector3(0, 0, Mathf.Rad2Deg * Mathf.Atan2(heading.y, heading.x) + 90.0f);
             }
         }
         

@@ -18,7 +18,7 @@ public class Projectile : MonoBehaviour {
 
     public void Start() {
         // Reads the z rotation that FireProjectile applied after Instantiate, before Start runs.
-        float angle = transform.eulerAngles.z * Mathf.PI / 180f;
+        float angle = transform.eulerAngles.z * Mathf.Deg2Rad;
         direction = new Vector2(Mathf.Cos(angle), Mathf.Sin(angle));
     }
 

@@ -37,6 +37,8 @@ public struct Quaternion {
 
 public static class Mathf {
     public const float PI = MathF.PI;
+    public const float Deg2Rad = PI / 180f;
+    public const float Rad2Deg = 180f / PI;
     public static float Sin(float f) => MathF.Sin(f);
     public static float Cos(float f) => MathF.Cos(f);
     public static float Atan(float f) => MathF.Atan(f);
